@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonCanvasEvents : MonoBehaviour
+{
+	public void LoadGame()
+	{
+		Application.LoadLevel("GamePlay");
+	}
+}
