@@ -123,9 +123,10 @@ public static class Program
 				var area = ((InputControllerMobile)Find("InputControllerMobile")).touchAim.area;
 				var start = new Vector2(area.x + area.width / 2, area.y + area.height / 2);
 				var delta = new Vector2(Number(words[1]), Number(words[2]));
+				var end = new Vector2(start.x + delta.x, start.y + delta.y);
 				Finger(TouchPhase.Began, start, Vector2.zero);
-				Finger(TouchPhase.Moved, new Vector2(start.x + delta.x, start.y + delta.y), delta);
-				Finger(TouchPhase.Ended, new Vector2(start.x + delta.x, start.y + delta.y), Vector2.zero);
+				Finger(TouchPhase.Moved, end, delta);
+				Finger(TouchPhase.Ended, end, Vector2.zero);
 				Input.touches = new Touch[0];
 				break;
 			case "wait":
