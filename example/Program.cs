@@ -141,7 +141,8 @@ public static class Program
 		}
 	}
 
-	static void Finger(TouchPhase phase, Vector2 position, Vector2 delta)
+	/// <summary>One finger touches the screen in this phase for one frame.</summary>
+	public static void Finger(TouchPhase phase, Vector2 position, Vector2 delta)
 	{
 		Input.touches = new[] { new Touch { phase = phase, position = position, deltaPosition = delta } };
 		Engine.Frame();

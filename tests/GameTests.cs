@@ -226,17 +226,11 @@ public class GameTests
 		Engine.Load("GamePlay");
 		var player = Object("Player").transform;
 		foreach (var (phase, x) in new[] { (TouchPhase.Began, 100f), (TouchPhase.Moved, 600f) })
-			Touch(phase, x);
+			Program.Finger(phase, new Vector2(x, 100), new Vector2(10, 0));
 		Assert.Equal(0, player.eulerAngles.y);
 		foreach (var (phase, x) in new[] { (TouchPhase.Began, 600f), (TouchPhase.Moved, 100f) })
-			Touch(phase, x);
+			Program.Finger(phase, new Vector2(x, 100), new Vector2(10, 0));
 		Assert.Equal(0.5f, player.eulerAngles.y, 4);
-	}
-
-	static void Touch(TouchPhase phase, float x)
-	{
-		Input.touches = new[] { new Touch { phase = phase, position = new Vector2(x, 100), deltaPosition = new Vector2(10, 0) } };
-		Engine.Frame();
 	}
 
 	[Fact]
