@@ -62,8 +62,6 @@ public class GunSelection : MonoBehaviour
 		if(PlayerPrefs.GetFloat("CurrentPosition")!=0)
 		{
 			content.transform.localPosition = new Vector3 (PlayerPrefs.GetFloat ("CurrentPosition"), content.transform.localPosition.y, content.transform.localPosition.z);
-		}else{
-			content.transform.localPosition = new Vector3(content.transform.localPosition.x,content.transform.localPosition.y,content.transform.localPosition.z);
 		}
 		MainMenu.currentSceneLoaded = Application.loadedLevelName;
 		if(PlayerPrefs.GetInt("showTutorial") == 0)
