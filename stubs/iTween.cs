@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none, pingPong }
 
 	string type;
 	Hashtable args;
@@ -65,8 +65,6 @@ public class iTween : MonoBehaviour
 		var loop = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
 		if (loop == LoopType.pingPong)
 			t = t % 2 > 1 ? 2 - t % 2 : t % 2;
-		else if (loop == LoopType.loop)
-			t %= 1;
 		else if (t >= 1)
 		{
 			t = 1;
